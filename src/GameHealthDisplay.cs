@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class GameHealthDisplay : MonoBehaviour
+{
+
+	public GameWindow game;
+	private float maxHealth;
+	public GameObject bar;
+	private float p;
+	public Transform shake;
+	private Vector3 shakePosition;
+	private float shakeTime;
+	public void Start()
+	{
+		shakePosition = shake.transform.position;
+	}
+
+	public void Update()
+	{
+		if(game.playerDamage == null)
+		{
+			return;
+		}
+		// The first health value seen is taken as full; it is never read again, so later health
+		// changes do not rescale the bar.
+		if(maxHealth == 0)
+		{
+			maxHealth = game.playerDamage.health;
+		}
+
+		if(shakeTime > 0)
+		{
+			shakeTime -= Time.deltaTime;
+			shakeTime = shakeTime < 0 ? 0 : shakeTime;
+			shake.transform.position = shakePosition+new Vector3(Mathf.Sin(shakeTime*50)*0.3f,0,0);
+		}
+		float newp = game.playerDamage.health / maxHealth;	
+		// Any change in health restarts a 0.6 second shake; the bar width is clamped so it never
+		// goes negative.
+		if(newp != p)
+		{
+			p = newp;
+			shakeTime = 0.6f;
+			p = p< 0 ? 0 : p;
+			bar.transform.localScale = new Vector3(p,1,1);
+
+		}
+	}
+}

@@ -1,0 +1,76 @@
+using System.Collections;
+using UnityEngine;
+ 
+/// <summary>
+/// Shows the badge from a notification count, hiding it when the reported value is missing or "0".
+/// </summary>
+public class PlayHavenIcon : MonoBehaviour {
+    
+    public MultiText text;
+    public GameObject target;
+    
+    // Use this for initialization
+    public void Start () {
+        if (GameSettings.instance.definition.playHavenEnabled)
+        {
+            target.SetActiveRecursively(false);
+        }
+        else
+        {
+            target.SetActiveRecursively(true);
+            text.SetText("1");
+        }
+    }
+    
+    void Awake()
+    {
+    }
+    
+    void OnDestroy()
+    {
+    }
+    
+    /// <summary>
+    /// Handles a request result table; reads an optional "notification" table and its string
+    /// "value" entry.
+    /// </summary>
+    void requestDidSucceedEvent (Hashtable param) 
+    {
+        Debug.Log("requestDidSucceedEvent: " + param["hashCode"]);
+        
+        Hashtable n = null;
+        
+        if (param.ContainsKey("notification")) n = (Hashtable)param["notification"];
+        else n = null;
+        
+        Debug.Log("TYPE " + n);
+
+        if (n != null)
+        {
+           
+            string value = null;
+            
+            if (n.ContainsKey("value")) value = (string)n["value"];
+            else value = null;
+        
+            
+            Debug.Log("VALUE " + value);
+            
+            // A count of "0" leaves the badge as it was, so only a non-zero count reveals it.
+            if (value != null && !value.Equals("0"))
+            {
+                text.SetText(value);
+                target.SetActiveRecursively(true);
+            }
+            
+        }
+    }
+
+    void requestDidFailEvent (Hashtable param) {
+        Debug.Log("requestDidFailEvent: " + param["hashCode"]);
+    }
+    
+    void contentDidFailEvent (Hashtable param) {
+		Debug.Log("contentDidFailEvent: " + param["hashCode"]);
+    }
+}

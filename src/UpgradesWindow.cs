@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UpgradesWindow : Window {
+	
+	protected override void Start () {
+		base.Start();
+	}
+}

@@ -5,6 +5,7 @@ using GamenetAPI;
 public class GameMode {
 	public enum Mode {
 		Normal,
+		Solo = Normal,
 		PvP,
 		Ghost
 	}

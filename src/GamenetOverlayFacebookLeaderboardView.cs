@@ -180,6 +180,7 @@ public class GamenetOverlayFacebookLeaderboardView : BaseGamenetView {
 	GameObject CreateLabel(float y)
 	{
 		GameObject label = GameObject.Instantiate(scoreLabel) as GameObject;
+		label.SetActiveRecursively(true);
 		label.transform.parent = scoreLabel.transform.parent;
 		label.transform.localScale = new Vector3(1f, 1f, 1f);
 		label.transform.localPosition = new Vector3(scoreLabel.transform.localPosition.x, y, 0f);

@@ -102,6 +102,7 @@ public class GamenetOverlayFacebookListView : BaseGamenetView {
 	protected GameObject CreateAndAnimate()
 	{
 		GameObject child = GameObject.Instantiate(challengeLabel) as GameObject;
+		child.SetActiveRecursively(true);
 
 		child.transform.parent = challengeLabel.transform.parent;
 		child.transform.localScale = new Vector3(1f, 1f, 1f);

@@ -96,6 +96,7 @@ public class GamenetOverlayLeaderboardView : BaseGamenetView {
 		for (int i = 0; i < result.scores.Count; i++)
 		{
 			GameObject label = GameObject.Instantiate(scoreLabel) as GameObject;
+			label.SetActiveRecursively(true);
 			label.transform.parent = scoreLabel.transform.parent;
 			label.transform.localScale = new Vector3(1f, 1f, 1f);
 			label.transform.localPosition = new Vector3(scoreLabel.transform.localPosition.x, nextY, 0f);

@@ -38,9 +38,7 @@ public class DeathRiderGhostEvent : IJSONEncodable, IJSONEntity {
 	}
 
 	public virtual void PopulateFromJSON (JSONWrapper json) {
-		// The type is read from the key "kill", but ConvertToJSON writes "messageType", so a saved
-		// event reads back as CarKill unless "kill" is present.
-		_messageType = json.GetEnum<MessageType>("kill",MessageType.CarKill);
+		_messageType = json.GetEnum<MessageType>("messageType",MessageType.CarKill);
 		json.Get("score", ref _score);
 	}
 }

@@ -8,6 +8,7 @@ public class InputElement : MonoBehaviour {
         UP,
         DOWN,
         MOVE,
+        CLICK, Activated = CLICK,
         OUT
     }
     
@@ -39,6 +40,7 @@ public class InputElement : MonoBehaviour {
     
     public virtual void OnInputUp(IInput input){
         SendAction(InputAction.UP, input);
+        if(input.IsConsideredClick()) SendAction(InputAction.CLICK, input);
     }
     
     public virtual void OnInputMoveOut(IInput input){

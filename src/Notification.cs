@@ -8,6 +8,7 @@ public class Notification : MonoBehaviour {
 	
 	public enum NotificationAction{
 		YES,
+		OKAY = YES, Accept = YES,
 		NO
 	}
 	
@@ -52,7 +53,7 @@ public class Notification : MonoBehaviour {
 		this.denyButton.inputAction-= this.OnInputAction;
 	}
 	
-	public void Show(string title, string body, bool useNo){
+	public void Show(string title, string body, bool useNo = true){
 		this.isOpen = true;
 		this.titleText.SetText(title);
 		this.bodyText.SetText(body);

@@ -71,8 +71,8 @@ public class Rawplot {
         GeekLog.Log<Rawplot>("Rawplot.AysncTrack( "+item.campaignID+" , "+item.interactionID+" )");
         
         // EscapeURL encodes spaces as "+", which are turned into "%20"; an empty item url uses the
-        // default endpoint. Each request increments interactionCount.
-        string url = ((item.url == string.Empty ? "http://www.rawplot.com/raw/plot.txt" : item.url)+ "?ca="+item.campaignID+"&in="+item.interactionID
+        // default endpoint from the game settings. Each request increments interactionCount.
+        string url = ((item.url == string.Empty ? GameSettings.instance.definition.rawplotURL : item.url)+ "?ca="+item.campaignID+"&in="+item.interactionID
             +"&us="+userID+"&se="+sessionID+"&so=0&px1="
                         + WWW.EscapeURL(ReflectiveStrings.GetValue(item.stringParamOne)).Replace("+", "%20") + "&px2="
                         + WWW.EscapeURL(ReflectiveStrings.GetValue(item.stringParamTwo)).Replace("+", "%20") + "&px3="

@@ -1,5 +1,3 @@
-using RenroRel.UI;
-
 using UnityEngine;
 
 public class ScrollArea : MonoBehaviour

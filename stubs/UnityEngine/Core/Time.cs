@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine: Time, the clock the host advances frame by frame.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime { get; internal set; }
+        public static float time { get; internal set; }
+        public static float fixedDeltaTime { get; internal set; } = 0.02f;
+        public static int frameCount { get; internal set; }
+    }
+}

@@ -117,6 +117,7 @@ public class Car: MonoBehaviour
 
 		if(isPlayer && QualityManager.GetRating() >= CustomQualityLevel.MED)
 		{
+			AddSkidMarkGenerators();
 		}
 	
 

@@ -96,7 +96,7 @@ public class CarSelectWindow : Window
     /// </summary>
     void HandlePurchaseWarningonActionEvent(Notification.NotificationAction action)
     {
-       if (isUnlocking == NotificationMode.UNLOCKEDING_TRACK)
+       if (mode == Mode.TRACK_SELECT)
         {
             trackSelectButton.GetComponent<Collider>().enabled = true;
         }

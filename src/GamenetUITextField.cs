@@ -17,15 +17,21 @@ public class GamenetUITextField : MonoBehaviour {
 
 	private string text = string.Empty;
 	private TouchScreenKeyboard keyboard;
+	private InputElement inputElement;
+
+	void Awake()
+	{
+		inputElement = GetComponent<InputElement>();
+	}
 
 	void OnEnable()
 	{
-		GetComponent<InputElement>().inputAction += HandleInputAction;
+		inputElement.inputAction += HandleInputAction;
 	}
 
 	void OnDisable()
 	{
-		GetComponent<InputElement>().inputAction -= HandleInputAction;
+		inputElement.inputAction -= HandleInputAction;
 	}
 
 	void HandleInputAction(InputElement element, InputElement.InputAction action, IInput input)

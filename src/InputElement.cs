@@ -82,10 +82,10 @@ public class InputElement : MonoBehaviour {
             // Each child's extent is its transform position plus its quad corner offsets, so mesh
             // rotation and scale are not taken into account.
             minX = minX > filter.transform.position.x + data.bottomLeft.pos.x ? filter.transform.position.x + data.bottomLeft.pos.x : minX;
-            minY = minY > filter.transform.position.y + data.topLeft.pos.y ? filter.transform.position.y + data.topLeft.pos.y : minY;
+            minY = minY > filter.transform.position.y + data.bottomLeft.pos.y ? filter.transform.position.y + data.bottomLeft.pos.y : minY;
             
             maxX = maxX < filter.transform.position.x + data.bottomRight.pos.x ? filter.transform.position.x + data.bottomRight.pos.x : maxX;
-            maxY = maxY < filter.transform.position.y + data.bottomRight.pos.y ? filter.transform.position.y + data.bottomRight.pos.y : maxY;
+            maxY = maxY < filter.transform.position.y + data.topRight.pos.y ? filter.transform.position.y + data.topRight.pos.y : maxY;
         }
         
         collider.size = new Vector3(maxX - minX, maxY - minY, .1f);

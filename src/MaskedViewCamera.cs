@@ -116,7 +116,7 @@ public class MaskedViewCamera : MonoBehaviour {
 		this._mask = maskTarget.AddComponent<BoxCollider>();
 		maskTarget.GetComponent<BoxCollider>().size = new Vector3(data.meshWidth, data.meshHeight, 0.1f);
 		maskTarget.GetComponent<BoxCollider>().isTrigger = true;		
-		maskTarget.GetComponent<BoxCollider>().center = new Vector3(topLeft.x + (data.meshWidth*.5f), topLeft.y + (data.meshHeight*.5f), 0.5f);
+		maskTarget.GetComponent<BoxCollider>().center = new Vector3(topLeft.x + (data.meshWidth*.5f), topLeft.y - (data.meshHeight*.5f), 0.5f);
 		
 		if(passMaskToCamera != null){
             passMaskToCamera.mask = maskTarget.GetComponent<BoxCollider>();

@@ -19,6 +19,14 @@ public class StaticManager : StaticScript {
 		base.Awake();
 		instance = this;
 		GamenetOverlay.Init(new DeathRiderGamenetExtension());
+		// The overlay's menu: one button a view.
+		GamenetOverlay.AddButton<GamenetOverlayChallengeView>(new GeekSpriteReference("GamenetGeekSprites", "MenuChallenge"), GamenetMenu.ButtonType.LOGGED_IN);
+		GamenetOverlay.AddButton<GamenetOverlayPvPView>(new GeekSpriteReference("GamenetGeekSprites", "MenuPvP"), GamenetMenu.ButtonType.LOGGED_IN);
+		GamenetOverlay.AddButton<GamenetOverlayFacebookView>(new GeekSpriteReference("GamenetGeekSprites", "MenuFriends"), GamenetMenu.ButtonType.FACEBOOK);
+		GamenetOverlay.AddButton<GamenetOverlayLeaderboardView>(new GeekSpriteReference("GamenetGeekSprites", "MenuLeaderboard"), GamenetMenu.ButtonType.ALWAYS);
+		GamenetOverlay.AddButton<GamenetOverlayFacebookLeaderboardView>(new GeekSpriteReference("GamenetGeekSprites", "MenuFacebook"), GamenetMenu.ButtonType.FACEBOOK);
+		GamenetOverlay.AddButton<GamenetOverlayGameView>(new GeekSpriteReference("GamenetGeekSprites", "MenuGames"), GamenetMenu.ButtonType.ALWAYS);
+		GamenetOverlay.AddButton<GamenetOverlayLoginView>(new GeekSpriteReference("GamenetGeekSprites", "MenuLogin"), GamenetMenu.ButtonType.ALWAYS);
 		PurchaseManager.Init(GameSettings.instance.definition.billingKey);
 		gameObject.AddComponent<CoinRemoteActionHandler>();
 		gameObject.AddComponent<ChartBoostRemoteAction>();

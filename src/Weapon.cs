@@ -44,6 +44,7 @@ public class Weapon : MonoBehaviour, IDamageSender {
 	}
 
 	public void OnKilled(Damagable target) {
-		car.GetComponent<Damagable>().OnKilled(target);
+		// A rocket may outlive its car, which then has no one to credit.
+		if (car) car.GetComponent<Damagable>().OnKilled(target);
 	}
 }

@@ -53,7 +53,7 @@ namespace UnityEngine
                 bool more;
                 try { more = c.routine.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e); more = false; }
-                if (!more) { c.done = true; return; }
+                if (!more) { Finish(c); return; }
                 wait = c.routine.Current;
                 if (!(wait is IEnumerator nested)) break;
                 Coroutine inner = Start(c.owner, nested);   // a nested routine that ends at once goes straight on
@@ -63,6 +63,13 @@ namespace UnityEngine
             c.yieldFrame = Time.frameCount;
             c.yieldEndOfFrame = endOfFrames;
             if (wait is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
+        }
+
+        // A routine that ends lets the one waiting on it go on at once.
+        static void Finish(Coroutine c)
+        {
+            c.done = true;
+            foreach (Coroutine waiting in running.ToArray()) if (waiting.waitFor == c && !waiting.done) Resume(waiting);
         }
 
         static bool Ready(Coroutine c, bool endOfFrame)

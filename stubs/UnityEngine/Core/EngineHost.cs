@@ -21,6 +21,8 @@ namespace UnityEngine
             SetScreen(480, 320);
             Screen.orientation = ScreenOrientation.LandscapeLeft;
             TouchScreenKeyboard.last = null;
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            AudioListener.volume = 1f;
         }
 
         public static void RegisterScene(string name, Action build) => World.scenes[name] = build;

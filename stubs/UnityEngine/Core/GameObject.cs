@@ -28,7 +28,6 @@ namespace UnityEngine
             World.Attach(this, transform);
         }
 
-        public GameObject gameObject => this;
 
         public bool active
         {
@@ -56,7 +55,7 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(Type type)
+        Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(req.required) == null) AddComponent(req.required);
@@ -67,7 +66,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
             return null;
@@ -101,7 +100,5 @@ namespace UnityEngine
 
         public Renderer renderer => GetComponent<Renderer>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
-        public Collider collider => GetComponent<Collider>();
-        public Camera camera => GetComponent<Camera>();
     }
 }

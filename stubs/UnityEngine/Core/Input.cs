@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None = 0, Space = 32 }
+    public enum KeyCode { Space = 32 }
 
     public struct Touch
     {
@@ -24,7 +24,7 @@ namespace UnityEngine
         static readonly List<Touch> touches = new List<Touch>();
         static readonly HashSet<KeyCode> keysNext = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
         static bool mouseHeld, mouseDown, mouseUp, tilted;
-        static Vector3 accelerationNext;
+        static Vector3? accelerationNext;
 
         public static int touchCount => touches.Count;
         public static Touch GetTouch(int index) => touches[index];
@@ -39,7 +39,7 @@ namespace UnityEngine
         internal static void QueueTouch(Change change, int id, Vector2 pos) => touchQueue.Add((change, id, pos));
         internal static void QueueMouse(Vector2 pos, bool down) => mouseQueue.Add((pos, down));
         internal static void SetKey(KeyCode key, bool down) { if (down) keysNext.Add(key); else keysNext.Remove(key); }
-        internal static void SetAcceleration(Vector3 a) { accelerationNext = a; tilted = true; }
+        internal static void SetAcceleration(Vector3 a) => accelerationNext = a;
 
         // Start of a frame: what the host queued since the last one.
         internal static void Apply()
@@ -75,14 +75,15 @@ namespace UnityEngine
 
             keys.Clear();
             keys.UnionWith(keysNext);
-            acceleration = accelerationNext;
+            if (accelerationNext.HasValue) { acceleration = accelerationNext.Value; tilted = true; }
         }
 
         internal static void Reset()
         {
             touchQueue.Clear(); mouseQueue.Clear(); touches.Clear(); keysNext.Clear(); keys.Clear();
             mouseHeld = mouseDown = mouseUp = tilted = false;
-            mousePosition = acceleration = accelerationNext = Vector3.zero;
+            mousePosition = acceleration = Vector3.zero;
+            accelerationNext = null;
         }
     }
 }

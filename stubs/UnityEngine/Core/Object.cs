@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInInspector = 2 }
+    public enum HideFlags { None, HideInInspector }
 
     public class Object
     {
@@ -28,17 +28,8 @@ namespace UnityEngine
         public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
         public static Object Instantiate(Object original) => Cloner.Instantiate(original);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object copy = Cloner.Instantiate(original);
-            Transform t = copy is GameObject g ? g.transform : (copy as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return copy;
-        }
-
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) World.destroyQueue.Add((obj, Time.time + t)); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) World.DestroyNow(obj, true); }
         // Nothing unloads a level here (only additive loads), so every object already survives loads.
         public static void DontDestroyOnLoad(Object target) { }
 
@@ -54,7 +45,6 @@ namespace UnityEngine
             foreach (GameObject go in World.objects)
             {
                 if (go.destroyed || !go.active) continue;
-                if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
             }
             return found.ToArray();

@@ -7,9 +7,9 @@ namespace UnityEngine
     public sealed class TouchScreenKeyboard
     {
         internal static TouchScreenKeyboard last;
-        public string text { get; set; }
+        public string text { get; internal set; }
         public bool done { get; internal set; }
-        public bool active { get; set; }
+        public bool active { get; internal set; }
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType = TouchScreenKeyboardType.Default,
             bool autocorrection = true, bool multiline = false, bool secure = false)

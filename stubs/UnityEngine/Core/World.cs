@@ -75,7 +75,9 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject, messages);
-                foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c, messages);
+                // Every script hears OnDisable and OnDestroy while its siblings are still there, as in the engine.
+                foreach (Component c in go.components.ToArray()) Farewell(c, messages);
+                foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c, false);
                 go.transform.parent?.children.Remove(go.transform);
                 go.transform.destroyed = true;
                 objects.Remove(go);
@@ -83,14 +85,19 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 if (c is Transform) return;
-                if (messages && c is MonoBehaviour mb && mb.awoken && !mb.pending)
-                {
-                    if (mb.enabled && mb.go.active) Messages.Send(mb, "OnDisable");
-                    Messages.Send(mb, "OnDestroy");
-                }
+                Farewell(c, messages);
                 c.go.components.Remove(c);
             }
             obj.destroyed = true;
+        }
+
+        static void Farewell(Component c, bool messages)
+        {
+            if (messages && c is MonoBehaviour mb && mb.awoken && !mb.pending && !mb.destroyed)
+            {
+                if (mb.enabled && mb.go.active) Messages.Send(mb, "OnDisable");
+                Messages.Send(mb, "OnDestroy");
+            }
         }
 
         // End of frame: the destroys that are due (including those asked for while destroying).

@@ -6,7 +6,6 @@ namespace UnityEngine
         static System.Random rng = new System.Random();
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
-        public static int seed { set => InitState(value); }
 
         // 0 to 1, both ends included.
         public static float value => (float)(rng.Next(0, int.MaxValue) / (double)(int.MaxValue - 1));

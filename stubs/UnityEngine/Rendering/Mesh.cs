@@ -63,7 +63,8 @@ namespace UnityEngine
         {
             get
             {
-                if (sharedMesh != null && sharedMesh.owner != this) { sharedMesh = sharedMesh.Copy(); sharedMesh.owner = this; }
+                if (sharedMesh == null) mesh = new Mesh();  // none yet: a new one, as the engine makes
+                else if (sharedMesh.owner != this) { sharedMesh = sharedMesh.Copy(); sharedMesh.owner = this; }
                 return sharedMesh;
             }
             set { sharedMesh = value; if (value != null) value.owner = this; }

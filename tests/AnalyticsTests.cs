@@ -63,6 +63,9 @@ public class AnalyticsTests : Online
 		GameSettings.instance.definition.rawplotEnabled = false;
 		Rawplot.Track(new RawplotItem { campaignID = 1, interactionID = 5 });
 		GameSettings.instance.definition.rawplotEnabled = true;
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Rawplot.Track(new RawplotItem { campaignID = 1, interactionID = 5 });
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Rawplot.Track(new RawplotItem { campaignID = 2, interactionID = 9, stringParamOne = "my {car}", intParamFour = "{car}s" });
 		ILookup<string, string> sent = Next();
 		Assert.Equal(new[] { "2", "9", "my%20Ice%20Cream", "Ice%20Creams", "0", "1" }, new[] { "ca", "in", "px1", "px9", "px6", "px10" }.Select(k => sent[k].Single()));

@@ -185,7 +185,10 @@ namespace GamenetAPI {
 
 		internal PvPListRequestResult Answer(PvPListRequest r, GamenetClientAPI c) {
 			User me = Me(c).user;
-			return new PvPListRequestResult { games = pvps.Where(p => p.a.user == me || p.b.user == me).Select(p => View(p, me)).ToList() };
+			List<PvP> games = pvps.Where(p => p.a.user == me || p.b.user == me).Select(p => View(p, me)).ToList();
+			// Every other user the caller has no game with yet is offered as a new game, not stored until a run is saved.
+			games.AddRange(accounts.Where(a => a.user != me && !games.Any(g => g.theirGhost.user == a.user)).Select(a => new PvP { myGhost = new Ghost { user = me }, theirGhost = new Ghost { user = a.user } }));
+			return new PvPListRequestResult { games = games };
 		}
 
 		internal SendNotificationRequestResult Answer(SendNotificationRequest r, GamenetClientAPI c) {

@@ -28,7 +28,6 @@ public static partial class Scenes
 		Scene("GameOverWindow", GameOver);
 		Scene("ChallengeOverWindow", ChallengeOver);
 		Scene("ShopWindow", Shop);
-		Scene("UpgradesWindow", Upgrades);
 		Scene("OptionsWindow", Options);
 		for (int i = 0; i < Levels.Length; i++)
 		{
@@ -288,13 +287,6 @@ public static partial class Scenes
 		Transform upgrades = Obj("UpgradesView", w, 40, 0).transform;
 		s.upgradesView = upgrades;
 		UpgradeButtons(upgrades, s.notification);
-		Coins(w, -6, 4);
-	}
-
-	static void Upgrades(Transform w)
-	{
-		On<UpgradesWindow>(w);
-		UpgradeButtons(w, Prompt(w));
 		Coins(w, -6, 4);
 	}
 

@@ -49,7 +49,7 @@ public class AnalyticsTests : Online
 		ILookup<string, string> next = Next();
 		Assert.NotEqual(view["se"].Single(), next["se"].Single());
 		Assert.Equal(new[] { "1", SessionHandler.sessionId, "1" }, new[] { "in", "se", "px10" }.Select(k => next[k].Single()));
-		Assert.Equal(0, received.Count);
+		Assert.Empty(received);
 	}
 
 	[Fact]

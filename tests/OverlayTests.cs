@@ -140,7 +140,7 @@ public class OverlayTests : Online
 		Tap("Advert");
 		Wait(Frame);
 		Assert.Equal(500, Balance);
-		Assert.Empty(All<BoxCollider>().Where(c => c.name == "Advert"));
+		Assert.DoesNotContain(All<BoxCollider>(), c => c.name == "Advert");
 	}
 
 	[Fact]

@@ -38,6 +38,6 @@ public class WindowTests : TestWorld
 		Assert.Equal(new[] { typeof(MenuWindow), typeof(TempWindow), typeof(Window), typeof(TempWindow) }, m.windows.Select(w => w.GetType()));
 		m.openWindow(popup);
 		Assert.Equal(4, m.windows.Count);
-		Assert.Single(Object.FindObjectsOfType(typeof(Window)).Where(w => w.GetType() == typeof(Window)));
+		Assert.Single(Object.FindObjectsOfType(typeof(Window)), w => w.GetType() == typeof(Window));
 	}
 }

@@ -3,10 +3,12 @@
 //   tap <object name> | drag <x1> <y1> <x2> <y2> | tilt <x> | type <field> <text> | wait <seconds>
 //   texts | windows | quit
 // The game's own log lines (Debug.Log) go to standard output. PlayerPrefs live in the file given as the
-// first argument (default: prefs.txt next to the program), so coins carry over between runs.
+// first argument (default: prefs.txt next to the program), so coins carry over between runs. Before the first
+// scene it puts the service operator's adverts and games into the stand-in server.
 using System;
 using System.IO;
 using System.Linq;
+using GamenetAPI;
 using UnityEngine;
 
 public static class Program
@@ -18,6 +20,11 @@ public static class Program
 		EngineHost.SetScreen(480, 320);
 		EngineHost.prefsPath = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "prefs.txt");
 		Scenes.RegisterAll();
+		GamenetServer server = GamenetClientAPI.instance.server;
+		server.adverts.Add(new Advert { id = 1, title = "500 free coins", action = new RemoteAction { type = "coins", payload = "500" } });
+		server.adverts.Add(new Advert { id = 2, title = "More games", action = new RemoteAction { type = "chartboost" } });
+		server.games.Add(new Game { name = "Car combat", settings = { new GameSetting { title = "Cars: 3" }, new GameSetting { title = "Tracks: 2" } } });
+		server.games.Add(new Game { name = "Road race", settings = { new GameSetting { title = "Leaderboards: on" } } });
 		EngineHost.LoadScene(Scenes.First);
 		EngineHost.Run(1f, Frame);
 		string line;

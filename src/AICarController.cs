@@ -37,9 +37,8 @@ public class AICarController : MonoBehaviour {
 		if(currentBehaviour == AiBehaviour.TAIL) {
 			control.target = target.position + new Vector3(0f, 0f, -5f);
 			if((control.target - transform.position).magnitude < 1f) {
-				// Compares control's transform with this one; if they are the same object this
-				// always picks HANG_RIGHT.
-				if(control.transform.position.x > transform.position.x) {
+				// Hangs on the side of the target that the car is on.
+				if(target.position.x > transform.position.x) {
 					currentBehaviour = AiBehaviour.HANG_LEFT;	
 				}else{
 					currentBehaviour = AiBehaviour.HANG_RIGHT;

@@ -17,6 +17,7 @@ public class AiSidekick : MonoBehaviour {
 		
 		if(parentDamage.isDead()) {
 			this.enabled = false;
+			return;
 		}	
 		if(target == null) {
 			// Searches layer 9 within 100 units for the first non-player Car; a collider without a
@@ -39,9 +40,9 @@ public class AiSidekick : MonoBehaviour {
 		}	
 		
 		if(control.CanFire()) {
-			// Fires only when level with the target within 1.5 units along z; maxDistance is not
-			// checked.
-			if(System.Math.Abs(transform.position.z - target.transform.position.z) < 1.5f) {
+			// Fires only when level with the target within 1.5 units along z and nearer than
+			// maxDistance.
+			if(System.Math.Abs(transform.position.z - target.transform.position.z) < 1.5f && Vector3.Distance(transform.position, target.transform.position) < maxDistance) {
 				control.FireAtWorldPoint(target.transform.position);
 				control.ToggleLoopSound(true);
 				// Keeps the loop sound on for one reload plus 0.05s after each shot.

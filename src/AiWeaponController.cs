@@ -29,6 +29,7 @@ public class AiWeaponController : MonoBehaviour {
 		
 		if(parentDamage.isDead()) {
 			this.enabled = false;
+			return;
 		}	
 		if(target == null) {
 			// Same layer 9 search as the sidekick, but for the player car.

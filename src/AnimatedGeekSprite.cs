@@ -80,6 +80,7 @@ public class AnimatedGeekSprite : MonoBehaviour {
 
     public void Stop() {
         isPlaying = false;
+        position = 0.0f;
     }
 
     public void Pause() {

@@ -118,10 +118,10 @@ public class CarSpawner: MonoBehaviour
 			SimpleAiCar car = cars[i];
 
 			// Cars are removed once dead, more than 32.5 units from the track point, or more than
-			// 4 units behind it.
+			// 6 units behind it, so a car spawned 6 behind is kept.
 			if(car.damage.isDead() ||
 			   Vector3.Distance(car.transform.position, trackTransform.position) > 32.5f ||
-			   	trackTransform.position.z - 4 > car.transform.position.z
+			   	trackTransform.position.z - 6 > car.transform.position.z
 			   )
 			{
 				AddDeathEffect(car.GetComponent<Car>(), true);

@@ -139,6 +139,7 @@ public class DeathRiderGamenetExtension : GamenetExtension
 	private void LoadGhost(int id)
 	{
 		GeekLog.Log<DeathRiderGamenetExtension>("LoadGhost( {0} )",id);
+		isLoading = true;
 		
 		// An id of -1 starts the game with no ghost data rather than making a request.
 		if (id == -1)

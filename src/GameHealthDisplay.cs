@@ -34,7 +34,7 @@ public class GameHealthDisplay : MonoBehaviour
 			shakeTime = shakeTime < 0 ? 0 : shakeTime;
 			shake.transform.position = shakePosition+new Vector3(Mathf.Sin(shakeTime*50)*0.3f,0,0);
 		}
-		float newp = game.playerDamage.health / maxHealth;	
+		float newp = Mathf.Max(game.playerDamage.health / maxHealth, 0);	
 		// Any change in health restarts a 0.6 second shake; the bar width is clamped so it never
 		// goes negative.
 		if(newp != p)

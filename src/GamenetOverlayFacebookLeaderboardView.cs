@@ -160,7 +160,7 @@ public class GamenetOverlayFacebookLeaderboardView : BaseGamenetView {
 			ll.SetDetails(new Score() {
 				user = user,
 				username = user.username,
-				rank = i + 1
+				rank = displaying.Count + 1
 			});
 			ll.facebookID = user.facebookID;
 			ll.scoreText.text = "Invite";

@@ -53,6 +53,7 @@ public class GamenetOverlayFacebookView : GamenetOverlayFacebookListView {
 			if (i < result.ghosts.Count)
 			{
 				label.SetDetails(result.ghosts[i], result.ghosts[i].user.id == client.userManager.localUser.id ? "You" : overlay.extension.GhostReward(result.ghosts[i]));
+				displaying.Add(result.ghosts[i].user);
 			}
 			else
 			{

@@ -63,7 +63,7 @@ public class GeekSprite9Slice : GeekSpriteWorldSizing {
             topSprite.worldSizeY = 0.0f;
             bottomSprite.worldSizeY = 0.0f;
             topSprite.sprite.config.scale = bottomSprite.sprite.config.scale = scaleAll;
-            topSprite.sprite.config.colorType = topSprite.sprite.config.colorType = SpriteConfigData.ColorType.SOLID;
+            topSprite.sprite.config.colorType = bottomSprite.sprite.config.colorType = SpriteConfigData.ColorType.SOLID;
             // Top and bottom strips use a single corner colour each: index 0 for top, index 3 for
             // bottom.
             bottomSprite.sprite.config.colors = new Color[] { sprite.config.colors[3], sprite.config.colors[3], sprite.config.colors[3], sprite.config.colors[3] };

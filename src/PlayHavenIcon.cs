@@ -56,11 +56,15 @@ public class PlayHavenIcon : MonoBehaviour {
             
             Debug.Log("VALUE " + value);
             
-            // A count of "0" leaves the badge as it was, so only a non-zero count reveals it.
+            // A non-zero count reveals the badge; a missing or "0" count hides it.
             if (value != null && !value.Equals("0"))
             {
                 text.SetText(value);
                 target.SetActiveRecursively(true);
+            }
+            else
+            {
+                target.SetActiveRecursively(false);
             }
             
         }

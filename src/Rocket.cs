@@ -17,7 +17,7 @@ public class Rocket : Projectile {
   public float damage = 1.0f;
 
   private float timeTillSeek = 0.05f;
-  private float timeToLive = 0.0f;
+  private float timeToLive = 0.01f;
 
   public void Start() {
     GeekLog.Log<Rocket>("Rocket Damage: " + damage);

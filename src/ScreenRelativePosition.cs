@@ -20,7 +20,8 @@ public class ScreenRelativePosition : MonoBehaviour {
 
     // Use this for initialization
     public void Start () {
-        ScreenRelativeCamera.RepositionNow(this);
+        // Only in play mode: RepositionNow adds the offset, and edit-mode starts would save it into the scene.
+        if (Application.isPlaying) ScreenRelativeCamera.RepositionNow(this);
     }
 
     /// <summary>

@@ -56,8 +56,8 @@ public class ScrollArea : MonoBehaviour
     }
     
     public void ScrollToTop(){
-        // This resets x, not y, despite the name.
-        target.transform.localPosition = new Vector3(boundExtents.xMin - contentExtents.xMin, targetLocalPosition.y, targetLocalPosition.z);
+        // Resets x and puts the content's top at the top of the bounds.
+        target.transform.localPosition = new Vector3(boundExtents.xMin - contentExtents.xMin, boundExtents.yMax - contentExtents.yMax, targetLocalPosition.z);
     }
     
     public void ScrollBy(float x, float y){

@@ -46,8 +46,10 @@ public class Skidmarks : MonoBehaviour
         if (wheel.GetGroundHit(out hit))
         {
             // Passing the returned number back in links each contact to the last one in a strip.
-            // Losing ground contact resets to -1, so the next mark starts a fresh strip.
-            last = AddSkidMark(hit.point, hit.normal, 0.6f, last);
+            // Losing ground contact resets to -1, so the next mark starts a fresh strip. A new
+            // point is added only once the wheel is minDistance from the strip's last one.
+            if (last == -1 || Vector3.Distance(hit.point + hit.normal * groundOffset, skidmarks[last % maxMarks].pos) >= minDistance)
+                last = AddSkidMark(hit.point, hit.normal, 0.6f, last);
         }
         else
         {
@@ -109,8 +111,8 @@ public class Skidmarks : MonoBehaviour
             if (last.lastIndex == -1)
             {
                 last.tangent = curr.tangent;
-                last.posl = curr.pos + refVec * markWidth * 0.5f;
-                last.posr = curr.pos - refVec * markWidth * 0.5f;
+                last.posl = last.pos + refVec * markWidth * 0.5f;
+                last.posr = last.pos - refVec * markWidth * 0.5f;
             }
         }
         numMarks++;

@@ -45,6 +45,7 @@ public class UpgradeButton : MonoBehaviour {
 		{
 			costText.SetText ("Bought!");
 			element.enabled = false;
+			rawPlotTracking.enabled = false;
 		}
 		else if (CanUnlock())
 		{

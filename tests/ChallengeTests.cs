@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GamenetAPI;
 using UnityEngine;
@@ -60,6 +61,19 @@ public class ChallengeTests : Online
 	}
 
 	[Fact]
+	public void AChallengeStartedTwiceWhileLoadingOpensOneCarSelect()
+	{
+		Account("me");
+		Ghost rival = Posted(Account("rival"), 1, true);
+		OpenOverlay();
+		LogIn("me");
+		GamenetOverlay.instance.extension.PlayGhost(rival);
+		GamenetOverlay.instance.extension.PlayGhost(rival);
+		Wait(2);
+		Assert.Single(All<CarSelectWindow>());
+	}
+
+	[Fact]
 	public void PvPRewardsGuardsAndAFirstRunSent()
 	{
 		var me = Account("me");
@@ -87,6 +101,20 @@ public class ChallengeTests : Online
 		Assert.Same(Server.ghosts.Last().ghost, Server.pvps[0].a);
 		GamenetServer.SentNotification sent = Server.notifications.Single();
 		Assert.Equal((8, ann.user, "me"), (sent.type, sent.to, sent.message));
+	}
+
+	[Fact]
+	public void FriendsGhostsComeFirstAndTheirOwnersGetNoInvite()
+	{
+		Posted(Account("cat", 0, "fb3"), 70, true);
+		FacebookWrapper.Configure("fb1", "Me", "token", "me@x.io", new List<string> { "fb2", "fb3", "fb4" });
+		OpenOverlay();
+		FacebookWrapper.Login();
+		GamenetOverlay.instance.ShowView<GamenetOverlayFacebookView>();
+		Wait(3);
+		ChallengeLabel[] rows = All<ChallengeLabel>();
+		Assert.Equal("cat", rows[0].usernameText.text);
+		Assert.Equal(new[] { "fb4" }, rows.Skip(1).Select(l => l.facebookId));
 	}
 
 	static ChallengeOverWindow Over(GameMode mode, int coins)

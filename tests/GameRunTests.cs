@@ -36,6 +36,7 @@ public class GameRunTests : Flow
 		Assert.Equal(1, PlayerPrefs.GetInt("HowToPlay_Seen"));
 		Wait(1);
 		Assert.True(game.playerCar.rigidbody.isKinematic && game.stats.distanceCovered == 0);
+		Assert.Empty(Object.FindObjectsOfType(typeof(Skidmarks)).Cast<Skidmarks>().SelectMany(m => m.GetComponent<MeshFilter>().mesh.vertices));
 		Wait(6);
 		Assert.False(game.playerCar.rigidbody.isKinematic);
 		Assert.True(game.playerCar.transform.position.z > 50);
@@ -83,6 +84,10 @@ public class GameRunTests : Flow
 		Assert.Equal(1, game.stats.kills);
 		Assert.Equal(500, game.stats.killValue);
 		Assert.NotNull(Live("Explosion(Clone)"));
+		Wait(0.5f);
+		Damagable atMuzzle = AiCarAhead(game, 3.2f);
+		Hold("FireButton", Frame);
+		Assert.Equal(2f, atMuzzle.health);
 	}
 
 	[Fact]
@@ -120,6 +125,11 @@ public class GameRunTests : Flow
 		Assert.False(ai.control.enabled);
 		Wait(3);
 		Assert.True(ai == null);
+		foreach (CarSpawnDetails d in spawner.details) d.spawn = CarSpawnDetails.SpawnType.BEHIND;
+		spawner.cars.Clear();
+		spawner.spawnTime = 0;
+		EngineHost.Step(Frame);
+		Assert.True(spawner.cars.Single().control.enabled);
 	}
 
 	[Fact]

@@ -35,13 +35,12 @@ public class GameHealthDisplay : MonoBehaviour
 			shake.transform.position = shakePosition+new Vector3(Mathf.Sin(shakeTime*50)*0.3f,0,0);
 		}
 		float newp = Mathf.Max(game.playerDamage.health / maxHealth, 0);	
-		// Any change in health restarts a 0.6 second shake; the bar width is clamped so it never
-		// goes negative.
+		// Any change in health restarts a 0.6 second shake; the ratio is clamped at 0 above, so the
+		// bar never goes negative and health held below zero counts as no change.
 		if(newp != p)
 		{
 			p = newp;
 			shakeTime = 0.6f;
-			p = p< 0 ? 0 : p;
 			bar.transform.localScale = new Vector3(p,1,1);
 
 		}

@@ -3,13 +3,13 @@ using GamenetAPI;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 15: register, log in, forgotten password, the once-per-device rewards.</summary>
+/// <summary>Register, log in, forgotten password, the once-per-device rewards.</summary>
 public class AccountTests : Online
 {
 	static User Me => GamenetClientAPI.instance.userManager.localUser;
 
 	[Fact]
-	public void Job15_RegisterSignsInAndPays()
+	public void RegisterSignsInAndPays()
 	{
 		OpenOverlay();
 		Tap("RegisterButton");

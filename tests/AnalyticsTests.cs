@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 20: Rawplot tracking requests, as a local endpoint receives them.</summary>
+/// <summary>Rawplot tracking requests, as a local endpoint receives them.</summary>
 public class AnalyticsTests : Online
 {
 	readonly HttpListener http = new HttpListener();
@@ -39,7 +39,7 @@ public class AnalyticsTests : Online
 	}
 
 	[Fact]
-	public void Job20_EachSessionTracksAView()
+	public void EachSessionTracksAView()
 	{
 		Boot();
 		ILookup<string, string> view = Next();

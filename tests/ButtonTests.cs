@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 21: product ids and the coins of each pack.</summary>
+/// <summary>Product ids and the coins of each pack.</summary>
 public class PurchaseIdTests : TestWorld
 {
 	[Fact]
-	public void Job21_ProductIdsAndTheirCoins()
+	public void ProductIdsAndTheirCoins()
 	{
 		Assert.Equal(new[] { "", "100000Coins", "200000Coins", "500000Coins", "1000000Coins" }, IAPManager.GetIAPList());
 		Assert.Equal(new[] { 0, 100000, 300000, 500000, 1000000 }, IAPManager.GetIAPList().Select(id => StaticManager.CoinsForPurchase(id)));
@@ -21,11 +21,11 @@ public class PurchaseIdTests : TestWorld
 	}
 }
 
-/// <summary>Job 22: the small buttons and effects.</summary>
+/// <summary>The small buttons and effects.</summary>
 public class SmallButtonTests : Online
 {
 	[Fact]
-	public void Job22_BadgeGameCenterPressFlashAndHelp()
+	public void BadgeGameCenterPressFlashAndHelp()
 	{
 		Boot();
 		Assert.Equal("1", Text("PlayHavenCount"));

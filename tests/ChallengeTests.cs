@@ -4,7 +4,7 @@ using GamenetAPI;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 17: world and PvP challenges, from the overlay's lists to the result window.</summary>
+/// <summary>World and PvP challenges, from the overlay's lists to the result window.</summary>
 public class ChallengeTests : Online
 {
 	const string Recording = "{\"header\":{\"finalScore\":\"1\"},\"events\":[]}";
@@ -34,7 +34,7 @@ public class ChallengeTests : Online
 	}
 
 	[Fact]
-	public void Job17_WorldGhostRaceIsJudged()
+	public void WorldGhostRaceIsJudged()
 	{
 		var me = Account("me");
 		Posted(Account("rival"), 1, true);

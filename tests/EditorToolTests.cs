@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 26: the editor's context-menu tools, run as the editor runs them on a component.</summary>
+/// <summary>The editor's context-menu tools, run as the editor runs them on a component.</summary>
 public class EditorToolTests : TestWorld
 {
 	static void Menu(object o, string method) => o.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, null);
@@ -24,7 +24,7 @@ public class EditorToolTests : TestWorld
 	static Vector2 Uv(string name, int i) => Copy(name).GetComponent<MeshFilter>().sharedMesh.uv[i];
 
 	[Fact]
-	public void Job26_PackAtlasesTexturesAndRemapsUVs()
+	public void PackAtlasesTexturesAndRemapsUVs()
 	{
 		Material small = Mat("Diffuse", 16), other = Mat("Other", 8);
 		GameObject props = EngineHost.Prefab(() =>

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6-9: the run, combat, pickups, game over.</summary>
+/// <summary>The run, combat, pickups, game over.</summary>
 public class GameRunTests : Flow
 {
 	public GameRunTests() => PlayerPrefs.SetInt("HowToPlay_Seen", 1);
@@ -25,7 +25,7 @@ public class GameRunTests : Flow
 	}
 
 	[Fact]
-	public void Job06_HowToPlayThenCountdownThenTheCarDrivesUnderTheHud()
+	public void HowToPlayThenCountdownThenTheCarDrivesUnderTheHud()
 	{
 		PlayerPrefs.SetInt("HowToPlay_Seen", 0);
 		GameWindow game = StartRun(countDown: false);
@@ -75,7 +75,7 @@ public class GameRunTests : Flow
 	}
 
 	[Fact]
-	public void Job07_HeldFireShootsRocketsThatKillTheCarAheadForItsScore()
+	public void HeldFireShootsRocketsThatKillTheCarAheadForItsScore()
 	{
 		GameWindow game = StartRun();
 		Damagable ai = AiCarAhead(game, 12);
@@ -133,7 +133,7 @@ public class GameRunTests : Flow
 	}
 
 	[Fact]
-	public void Job08_DrivingOverACoinCollectsTwoHundred()
+	public void DrivingOverACoinCollectsTwoHundred()
 	{
 		GameWindow game = StartRun();
 		Item coin = Spawned("Coin", game);
@@ -172,7 +172,7 @@ public class GameRunTests : Flow
 	}
 
 	[Fact]
-	public void Job09_DeathAwardsTheScoreKeepsTheBestAndCountsUp()
+	public void DeathAwardsTheScoreKeepsTheBestAndCountsUp()
 	{
 		GameWindow game = StartRun();
 		Wait(2);

@@ -4,11 +4,11 @@ using GamenetAPI;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 18: a run's ghost recording, uploaded at death, played back from its JSON.</summary>
+/// <summary>A run's ghost recording, uploaded at death, played back from its JSON.</summary>
 public class GhostDataTests : Online
 {
 	[Fact]
-	public void Job18_UploadedRunPlaysBack()
+	public void UploadedRunPlaysBack()
 	{
 		Account("me");
 		LogIn("me");

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using A = InputElement.InputAction;
 
-/// <summary>Job 23: touches onto elements, single touch, the mask, the enable switches, scrolling.</summary>
+/// <summary>Touches onto elements, single touch, the mask, the enable switches, scrolling.</summary>
 public class InputTests : Online
 {
 	static void Touch(Vector2 from, Vector2 to)
@@ -18,7 +18,7 @@ public class InputTests : Online
 	}
 
 	[Fact]
-	public void Job23_ClickOnlyIfReleasedInPlace()
+	public void ClickOnlyIfReleasedInPlace()
 	{
 		Boot();
 		Wait(1);

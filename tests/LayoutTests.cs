@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 25: screen-relative layout and the car select camera.</summary>
+/// <summary>Screen-relative layout and the car select camera.</summary>
 public class LayoutTests : Flow
 {
 	[Fact]
-	public void Job25_CarCameraSnapsThenEasesATenth()
+	public void CarCameraSnapsThenEasesATenth()
 	{
 		OpenCarSelect();
 		CarSelectWindow w = Find<CarSelectWindow>();

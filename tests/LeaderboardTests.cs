@@ -3,7 +3,7 @@ using System.Linq;
 using GamenetAPI;
 using Xunit;
 
-/// <summary>Job 16: the world and friends leaderboards and the game list.</summary>
+/// <summary>The world and friends leaderboards and the game list.</summary>
 public class LeaderboardTests : Online
 {
 	static string[] Row(LeaderboardLabel l) => new[] { l.rankText.text, l.usernameText.text, l.scoreText.text };
@@ -11,7 +11,7 @@ public class LeaderboardTests : Online
 	static string Page => Find<PaginationDisplay>().pageText.text;
 
 	[Fact]
-	public void Job16_WorldBoardShowsTopTwentyFive()
+	public void WorldBoardShowsTopTwentyFive()
 	{
 		for (int i = 1; i <= 30; i++) Account("p" + i, i * 100);
 		OpenOverlay();

@@ -4,11 +4,11 @@ using GamenetAPI;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-5 and 12: boot, menu, car select, unlocking, tracks, options.</summary>
+/// <summary>Boot, menu, car select, unlocking, tracks, options.</summary>
 public class MenuTests : Flow
 {
 	[Fact]
-	public void Job01_BootStartsTheManagersAndTweensTheMenuIn()
+	public void BootStartsTheManagersAndTweensTheMenuIn()
 	{
 		EngineHost.LoadScene(Scenes.First);
 		while (Find<MenuWindow>() == null) EngineHost.Step(Frame);
@@ -29,7 +29,7 @@ public class MenuTests : Flow
 	}
 
 	[Fact]
-	public void Job02_MenuPlayGoesThroughLoadingToCarSelect()
+	public void MenuPlayGoesThroughLoadingToCarSelect()
 	{
 		Boot();
 		Tap("PlayButton");
@@ -76,7 +76,7 @@ public class MenuTests : Flow
 	}
 
 	[Fact]
-	public void Job03_ArrowsWrapThroughCarsAndTheTagShowsTheCar()
+	public void ArrowsWrapThroughCarsAndTheTagShowsTheCar()
 	{
 		OpenCarSelect();
 		Assert.Equal("Monster Truck", Text("CarTitle"));
@@ -99,7 +99,7 @@ public class MenuTests : Flow
 	}
 
 	[Fact]
-	public void Job04_PlayOnALockedCarAsksThenTakesTheCoinsAndUnlocks()
+	public void PlayOnALockedCarAsksThenTakesTheCoinsAndUnlocks()
 	{
 		OpenCarSelect();
 		SetBalance(25000);
@@ -134,7 +134,7 @@ public class MenuTests : Flow
 	}
 
 	[Fact]
-	public void Job05_AnUnlockedTrackStartsTheRunWithTheChosenCar()
+	public void AnUnlockedTrackStartsTheRunWithTheChosenCar()
 	{
 		OpenCarSelect();
 		int tracked = PlayerPrefs.GetInt("Rawplot_interactionCount", 0);
@@ -175,7 +175,7 @@ public class MenuTests : Flow
 	}
 
 	[Fact]
-	public void Job12_OptionsToggleSoundAndHowToPlayAndKeepThem()
+	public void OptionsToggleSoundAndHowToPlayAndKeepThem()
 	{
 		Boot();
 		Tap("OptionsButton");

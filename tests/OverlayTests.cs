@@ -67,11 +67,11 @@ public abstract class Online : Flow, System.IDisposable
 		TapOn(All<GeekSprite>().First(s => s.sprite.textureGUID == icon && s.GetComponent<InputElement>() != null), GamenetOverlay.mainCamera.camera);
 }
 
-/// <summary>Job 14: the Gamenet overlay.</summary>
+/// <summary>The Gamenet overlay.</summary>
 public class OverlayTests : Online
 {
 	[Fact]
-	public void Job14_ChallengeOpensWelcomeAndCloseCloses()
+	public void ChallengeOpensWelcomeAndCloseCloses()
 	{
 		OpenOverlay();
 		Assert.True(GamenetOverlay.IsOpen() && GamenetOverlay.instance.grayout.active);

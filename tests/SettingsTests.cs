@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 19: the shipped settings, lookups with fallbacks, prefs with defaults, tracking items.</summary>
+/// <summary>The shipped settings, lookups with fallbacks, prefs with defaults, tracking items.</summary>
 public class SettingsTests : TestWorld
 {
 	[Fact]
-	public void Job19_TheShippedSettingsFileIsRead()
+	public void TheShippedSettingsFileIsRead()
 	{
 		GameSettingsDefinition d = GameSettings.instance.definition;
 		Assert.Equal("Car Combat", GameSettings.instance.buildSettings.gameName);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10, 11 and 13: coin packs, upgrades, the coin balance.</summary>
+/// <summary>Coin packs, upgrades, the coin balance.</summary>
 public class ShopTests : Flow
 {
 	void OpenShop(string button)
@@ -13,7 +13,7 @@ public class ShopTests : Flow
 	}
 
 	[Fact]
-	public void Job10_ABoughtPackCreditsItsCoins()
+	public void ABoughtPackCreditsItsCoins()
 	{
 		OpenShop("ShopButton");
 		Assert.Equal("100,000", Text("Amount_100000"));
@@ -52,7 +52,7 @@ public class ShopTests : Flow
 	}
 
 	[Fact]
-	public void Job11_AnUpgradeTakesItsCoinsAndOpensTheNextTier()
+	public void AnUpgradeTakesItsCoinsAndOpensTheNextTier()
 	{
 		OpenShop("UpgradesButton");
 		SetBalance(30000);
@@ -83,7 +83,7 @@ public class ShopTests : Flow
 	}
 
 	[Fact]
-	public void Job13_TheBalanceComesFromPrefsAndRemoteCoinsAddToIt()
+	public void TheBalanceComesFromPrefsAndRemoteCoinsAddToIt()
 	{
 		PlayerPrefs.SetInt("Coins", 1234);
 		Boot();

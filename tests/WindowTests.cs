@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 27: the window manager.</summary>
+/// <summary>The window manager.</summary>
 public class WindowTests : TestWorld
 {
 	[Fact]
-	public void Job27_LoadFindAndCloseAWindow()
+	public void LoadFindAndCloseAWindow()
 	{
 		Boot();
 		WindowManager m = WindowManager.defaultManager;

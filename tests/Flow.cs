@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The paths of jobs 1-13 as a player takes them: menu, car select, a run.</summary>
+/// <summary>The paths a player takes: menu, car select, a run.</summary>
 public abstract class Flow : TestWorld
 {
 	protected Flow()

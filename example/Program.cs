@@ -45,14 +45,14 @@ public static class Program
 			{
 				case "quit": return false;
 				case "tap": Tap(string.Join(" ", w.Skip(1))); break;
-				case "drag": Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); break;
-				case "tilt": EngineHost.SetAcceleration(new Vector3(0, F(w[1]), -1)); EngineHost.Step(Frame); break;
+				case "drag": Drag(new Vector2(ParseFloat(w[1]), ParseFloat(w[2])), new Vector2(ParseFloat(w[3]), ParseFloat(w[4]))); break;
+				case "tilt": EngineHost.SetAcceleration(new Vector3(0, ParseFloat(w[1]), -1)); EngineHost.Step(Frame); break;
 				case "type":
 					Tap(w[1]);
 					EngineHost.SetKeyboardText(string.Join(" ", w.Skip(2)));
 					EngineHost.Step(Frame);
 					break;
-				case "wait": EngineHost.Run(F(w[1]), Frame); break;
+				case "wait": EngineHost.Run(ParseFloat(w[1]), Frame); break;
 				case "texts":
 					foreach (tk2dTextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(tk2dTextMesh)))
 						if (!string.IsNullOrEmpty(t.text) && (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled)) Console.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " | "));
@@ -70,7 +70,7 @@ public static class Program
 		return true;
 	}
 
-	static float F(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
+	static float ParseFloat(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 
 	/// <summary>
 	/// A touch down and up on the live object's collider centre, projected by the camera whose input handler

@@ -294,7 +294,7 @@ public class Car: MonoBehaviour
 
 		bool grounded = true;
 
-		float totalPower = 0;
+		float poweredWheelCount = 0;
 
 		avarageWheelRPM = 0;
 
@@ -304,7 +304,7 @@ public class Car: MonoBehaviour
 			// Stays true only while every wheel is grounded; if one wheel leaves the ground,
 			// steering is frozen for that step.
 			grounded = (!grounded) ? grounded : def.wheel.isGrounded;
-			totalPower += (def.isPowered) ? 1 : 0;
+			poweredWheelCount += (def.isPowered) ? 1 : 0;
 
 			avarageWheelRPM += (def.isPowered) ? def.wheel.rpm : 0;
 		}
@@ -312,7 +312,7 @@ public class Car: MonoBehaviour
 		float gearRatio = gearRatios.Evaluate(this.gear);
 
 		// avg
-		avarageWheelRPM /= totalPower;
+		avarageWheelRPM /= poweredWheelCount;
 
 
 
@@ -323,7 +323,7 @@ public class Car: MonoBehaviour
 		// e.g. 700 + 500 wheel RPM × 3.5 × gear ratio 2 gives 4200 motor RPM.
 		motorRPM = minRPM + avarageWheelRPM * driveRatio * gearRatio;
 		totalMotorTorque = torqueCurve.Evaluate(motorRPM) * gearRatio * driveRatio * acceleration;
-		totalMotorTorque /= totalPower;
+		totalMotorTorque /= poweredWheelCount;
 
 		// Always zero here, so every wheel's brake torque is cleared each step.
 		float finalBreaking = 0;

@@ -73,16 +73,16 @@ public class Damagable : MonoBehaviour, IDamageSender
 		// impact was only decides whether it counts.
 		if(collision.relativeVelocity.magnitude > impactDamageThreshhold)
 		{
-			Damagable damage = collision.gameObject.GetComponent<Damagable>();
+			Damagable other = collision.gameObject.GetComponent<Damagable>();
 			
-			if(damage != null)
+			if(other != null)
 			{
-				damage.ApplyDamage(impactDamageAmountSend, this);
+				other.ApplyDamage(impactDamageAmountSend, this);
 			}
 		}
 	}
 
-	public virtual void OnKilled(Damagable dmg)
+	public virtual void OnKilled(Damagable target)
 	{
 		// killed the player?
 
@@ -92,7 +92,7 @@ public class Damagable : MonoBehaviour, IDamageSender
 		{
 			if(GameWindow.instance != null)
 			{
-				GameWindow.instance.OnPlayerKilled(dmg);
+				GameWindow.instance.OnPlayerKilled(target);
 			}
 		}
 	}

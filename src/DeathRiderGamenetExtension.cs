@@ -30,16 +30,16 @@ public class DeathRiderGamenetExtension : GamenetExtension
 	public int FacebookConnectReward()
 	{
 		// The default of 1000 is kept when the settings data holds no value.
-		int re = 1000;
-		GameSettings.instance.definition.data.Get ("gamenetFacebookReward", ref re);
-		return re;
+		int reward = 1000;
+		GameSettings.instance.definition.data.Get ("gamenetFacebookReward", ref reward);
+		return reward;
 	}
 	
 	public int RegisterReward()
 	{
-		int re = 1000;
-		GameSettings.instance.definition.data.Get ("gamenetRegisterReward", ref re);
-		return re;
+		int reward = 1000;
+		GameSettings.instance.definition.data.Get ("gamenetRegisterReward", ref reward);
+		return reward;
 	}
 
 	public override void OnLoginStateChanged (GamenetAPI.GamenetClientAPI.LoginChangeState state)

@@ -6,7 +6,7 @@ public class GameHealthDisplay : MonoBehaviour
 	public GameWindow game;
 	private float maxHealth;
 	public GameObject bar;
-	private float p;
+	private float healthRatio;
 	public Transform shake;
 	private Vector3 shakePosition;
 	private float shakeTime;
@@ -34,14 +34,14 @@ public class GameHealthDisplay : MonoBehaviour
 			shakeTime = shakeTime < 0 ? 0 : shakeTime;
 			shake.transform.position = shakePosition+new Vector3(Mathf.Sin(shakeTime*50)*0.3f,0,0);
 		}
-		float newp = Mathf.Max(game.playerDamage.health / maxHealth, 0);	
+		float newHealthRatio = Mathf.Max(game.playerDamage.health / maxHealth, 0);	
 		// Any change in health restarts a 0.6 second shake; the ratio is clamped at 0 above, so the
 		// bar never goes negative and health held below zero counts as no change.
-		if(newp != p)
+		if(newHealthRatio != healthRatio)
 		{
-			p = newp;
+			healthRatio = newHealthRatio;
 			shakeTime = 0.6f;
-			bar.transform.localScale = new Vector3(p,1,1);
+			bar.transform.localScale = new Vector3(healthRatio,1,1);
 
 		}
 	}

@@ -473,7 +473,7 @@ public class GameWindow : Window
 		challengeOverWindow.SetDetails(Mathf.RoundToInt(stats.distanceCovered), stats.kills, stats.killValue, stats.coinsCollected, gameMode, currentScore);
 	}
 
-	private void OnGameOverWindowLoaded(GameOverWindow gameWindow)
+	private void OnGameOverWindowLoaded(GameOverWindow gameOverWindow)
 	{
 		Close();
 		GlobalCameraInputHandler.SetEnabled(true);
@@ -481,7 +481,7 @@ public class GameWindow : Window
 		{
 			stats.Reset();
 		}
-		gameWindow.SetDetails(Mathf.RoundToInt(stats.distanceCovered), stats.kills, stats.killValue, stats.coinsCollected, currentScore);
+		gameOverWindow.SetDetails(Mathf.RoundToInt(stats.distanceCovered), stats.kills, stats.killValue, stats.coinsCollected, currentScore);
 		// Clears challenge data and replaces the recorder and playback so the next run starts
 		// fresh.
 		gameMode.Reset();

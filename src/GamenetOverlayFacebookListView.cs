@@ -79,9 +79,9 @@ public class GamenetOverlayFacebookListView : BaseGamenetView {
 	/// </summary>
 	protected virtual void ClearList()
 	{
-		foreach (GameObject song in currentList) {
-			song.GetComponentInChildren<InputElement>().inputAction -= HandleinputAction;
-			GameObject.Destroy(song);
+		foreach (GameObject row in currentList) {
+			row.GetComponentInChildren<InputElement>().inputAction -= HandleinputAction;
+			GameObject.Destroy(row);
 		}
 		currentList.Clear();
 		displaying.Clear();

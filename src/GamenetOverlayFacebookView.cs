@@ -48,8 +48,8 @@ public class GamenetOverlayFacebookView : GamenetOverlayFacebookListView {
 				if (exact != null) continue;
 			}
 
-			GameObject song = CreateAndAnimate();
-			ChallengeLabel label = song.GetComponent<ChallengeLabel>();
+			GameObject row = CreateAndAnimate();
+			ChallengeLabel label = row.GetComponent<ChallengeLabel>();
 			if (i < result.ghosts.Count)
 			{
 				label.SetDetails(result.ghosts[i], result.ghosts[i].user.id == client.userManager.localUser.id ? "You" : overlay.extension.GhostReward(result.ghosts[i]));

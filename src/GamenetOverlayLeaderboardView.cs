@@ -21,7 +21,7 @@ public class GamenetOverlayLeaderboardView : BaseGamenetView {
 
 	bool isLoading = false;
 
-	private List<GameObject> currentTabs = new List<GameObject>();
+	private List<GameObject> currentRows = new List<GameObject>();
 
 	public override void Opened()
 	{
@@ -66,11 +66,11 @@ public class GamenetOverlayLeaderboardView : BaseGamenetView {
 
 	void ClearAll()
 	{
-		for (int i = 0; i < currentTabs.Count; i++)
+		for (int i = 0; i < currentRows.Count; i++)
 		{
-			GameObject.Destroy(currentTabs[i]);
+			GameObject.Destroy(currentRows[i]);
 		}
-		currentTabs.Clear();
+		currentRows.Clear();
 	}
 
 	void HandleLeaderboardRequest(LeaderboardRequest request, LeaderboardRequestResult result, RequestState state)
@@ -105,16 +105,16 @@ public class GamenetOverlayLeaderboardView : BaseGamenetView {
 			// The delay comes from the row index, so rows animate in order within the page.
 			tween.delay = i * 0.1f;
 			tween.moveFromRelative(new Vector3(0f, -10f, 0f));
-			LeaderboardLabel ll = label.GetComponent<LeaderboardLabel>();
-			ll.SetDetails(result.scores[i]);
-			ll.rankText.text = StringExtensions.ThousandSeperate(result.scores[i].rank);
-			ll.rankText.Commit();
-			ll.usernameText.text = result.scores[i].user.GetPresentableName();
-			ll.usernameText.Commit();
-			ll.scoreText.text = StringExtensions.ThousandSeperate(result.scores[i].score);
-			ll.scoreText.Commit();
+			LeaderboardLabel leaderboardLabel = label.GetComponent<LeaderboardLabel>();
+			leaderboardLabel.SetDetails(result.scores[i]);
+			leaderboardLabel.rankText.text = StringExtensions.ThousandSeperate(result.scores[i].rank);
+			leaderboardLabel.rankText.Commit();
+			leaderboardLabel.usernameText.text = result.scores[i].user.GetPresentableName();
+			leaderboardLabel.usernameText.Commit();
+			leaderboardLabel.scoreText.text = StringExtensions.ThousandSeperate(result.scores[i].score);
+			leaderboardLabel.scoreText.Commit();
 			nextY -= 0.2f;
-			currentTabs.Add(label);
+			currentRows.Add(label);
 		}
 		scrollArea.contentExtents.height = Mathf.Max(scrollArea.boundExtents.height, Mathf.Abs(nextY) + 0.1f);
 		scrollArea.contentExtents.y = -scrollArea.contentExtents.height;

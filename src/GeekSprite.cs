@@ -110,11 +110,11 @@ public class GeekSprite : MonoBehaviour {
             tileX += (originalQuadData.meshWidth * (config.scaleX * config.scale)) + config.paddingX;
         }
     
-        var t = meshRenderer.sharedMaterial.mainTexture;
+        var texture = meshRenderer.sharedMaterial.mainTexture;
         // One texel in UV units. With a 2048-wide texture, contractUVLeft = 1 moves the left edge
         // in by 1/2048.
-        float stepX = 1.0f / t.width;
-        float stepY = 1.0f / t.height;
+        float stepX = 1.0f / texture.width;
+        float stepY = 1.0f / texture.height;
 
         for (int i = 0; i < newUVs.Length; i += 4) {
             // Contract for pixel perfection

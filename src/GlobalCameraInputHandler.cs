@@ -24,8 +24,8 @@ public class GlobalCameraInputHandler : CameraInputHandler
     /// </summary>
     public static void SetEnabled(bool on){
         mouseEnabled = on;
-        cameras.ForEach(camera => {
-            camera.enabled = isEnabled();            
+        cameras.ForEach(handler => {
+            handler.enabled = isEnabled();            
         });
     }
        

@@ -77,19 +77,19 @@ public class MaskedViewCamera : MonoBehaviour {
 		//the quad has to: be in world space at redefined points in texture space
 		
 		// we have to calculate the world size of the texture
-		Vector3 worldTopLeft = camera.ViewportToWorldPoint(new Vector3(0, 0, 0));
-		Vector3 worldBottomRight = camera.ViewportToWorldPoint(new Vector3(1, 1, 0));
+		Vector3 worldBottomLeft = camera.ViewportToWorldPoint(new Vector3(0, 0, 0));
+		Vector3 worldTopRight = camera.ViewportToWorldPoint(new Vector3(1, 1, 0));
 		
-		float worldPixelWidth = worldBottomRight.x-worldTopLeft.x;
-		float worldPixelHeight= worldBottomRight.y-worldTopLeft.y;
+		float worldPixelWidth = worldTopRight.x-worldBottomLeft.x;
+		float worldPixelHeight= worldTopRight.y-worldBottomLeft.y;
 		
 		float worldWidth = bottomRight.x - topLeft.x;
 		float worldHeight = topLeft.y - bottomRight.y;
 		
 		// The quad's top-left corner, offset from the camera's lower-left world point, divided by
 		// the view size below to give a UV.
-		float newWorldXPosition = transform.position.x + topLeft.x - worldTopLeft.x;
-		float newWorldYPosition = transform.position.y + topLeft.y - worldTopLeft.y;
+		float newWorldXPosition = transform.position.x + topLeft.x - worldBottomLeft.x;
+		float newWorldYPosition = transform.position.y + topLeft.y - worldBottomLeft.y;
 		
 		QuadData data = new QuadData();
 		data.topLeft = new VertData(new Vector3(topLeft.x, topLeft.y, .5f), new Vector2(newWorldXPosition/worldPixelWidth, newWorldYPosition/worldPixelHeight), Color.white);

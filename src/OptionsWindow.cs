@@ -67,9 +67,9 @@ public class OptionsWindow : Window {
 	{
 		// A flag of 1 shows the "off" graphic, so the "on" graphic means the tutorial will still
 		// be shown.
-		bool showOn = (PlayerPrefs.GetInt("HowToPlay_Seen", 0) == 1);
-		howToPlayOn.SetActiveRecursively(!showOn);
-		howToPlayOff.SetActiveRecursively(showOn);
+		bool howToPlaySeen = (PlayerPrefs.GetInt("HowToPlay_Seen", 0) == 1);
+		howToPlayOn.SetActiveRecursively(!howToPlaySeen);
+		howToPlayOff.SetActiveRecursively(howToPlaySeen);
 	}
 	
 	private void UpdateSound()

@@ -38,19 +38,19 @@ public class PlayHavenIcon : MonoBehaviour {
     {
         Debug.Log("requestDidSucceedEvent: " + param["hashCode"]);
         
-        Hashtable n = null;
+        Hashtable notification = null;
         
-        if (param.ContainsKey("notification")) n = (Hashtable)param["notification"];
-        else n = null;
+        if (param.ContainsKey("notification")) notification = (Hashtable)param["notification"];
+        else notification = null;
         
-        Debug.Log("TYPE " + n);
+        Debug.Log("TYPE " + notification);
 
-        if (n != null)
+        if (notification != null)
         {
            
             string value = null;
             
-            if (n.ContainsKey("value")) value = (string)n["value"];
+            if (notification.ContainsKey("value")) value = (string)notification["value"];
             else value = null;
         
             

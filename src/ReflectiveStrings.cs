@@ -15,10 +15,10 @@ public static class ReflectiveStrings {
 
     public static string GetValue(string name) {
 
-        foreach (string temp in strings.Keys) {
+        foreach (string key in strings.Keys) {
             // Each registered key is replaced in turn by its current value; later keys also match
             // text inserted by earlier replacements.
-            name = name.Replace(temp, strings[temp]());
+            name = name.Replace(key, strings[key]());
 
         }
 

@@ -5,9 +5,9 @@ public class TempWindow : Window {
 	
 	public void ChangeWindow(){
 		
-		LoadWindow<LoadingWindow>("LoadingWindow", OnMenuWindowLoaded);
+		LoadWindow<LoadingWindow>("LoadingWindow", OnLoadingWindowLoaded);
 	}
-	private void OnMenuWindowLoaded(LoadingWindow window)
+	private void OnLoadingWindowLoaded(LoadingWindow window)
 	{
 		Close();
 		window.LoadGame();

@@ -78,14 +78,14 @@ public class WindowManager : StaticScript {
         // to register.
         loadingCount--;
         if (onloaded != null) {
-            T test = getWindowOfType<T>();
+            T loadedWindow = getWindowOfType<T>();
             // Polls every 0.02 s until the loaded scene's window has called openWindow; it never
             // ends if none of type T appears.
-            while (test == null) {
-                test = getWindowOfType<T>();
+            while (loadedWindow == null) {
+                loadedWindow = getWindowOfType<T>();
                 yield return new WaitForSeconds(0.02f);
             }
-            onloaded(test);
+            onloaded(loadedWindow);
         }
     }
     

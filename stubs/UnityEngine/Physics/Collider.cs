@@ -90,7 +90,7 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
 
-        void World(out Vector3 c, out float r)
+        void WorldSphere(out Vector3 c, out float r)
         {
             c = transform.TransformPoint(center);
             r = 0f;
@@ -100,14 +100,14 @@ namespace UnityEngine
 
         internal override bool GetBounds(out Bounds b)
         {
-            World(out Vector3 c, out float r);
+            WorldSphere(out Vector3 c, out float r);
             b = new Bounds(c, Vector3.one * 2f * r);
             return true;
         }
 
         internal override bool Hit(Ray ray, out float distance)
         {
-            World(out Vector3 c, out float r);
+            WorldSphere(out Vector3 c, out float r);
             Vector3 oc = ray.origin - c;
             float b = Vector3.Dot(oc, ray.direction), cc = oc.sqrMagnitude - r * r, disc = b * b - cc;
             distance = -b - MathF.Sqrt(Math.Max(disc, 0f));

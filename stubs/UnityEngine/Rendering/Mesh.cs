@@ -8,7 +8,7 @@ namespace UnityEngine
     public class Mesh : Object
     {
         // Arrays go in and out as copies, as the engine's do.
-        static T[] C<T>(T[] a) => a == null ? null : (T[])a.Clone();
+        static T[] CopyOf<T>(T[] a) => a == null ? null : (T[])a.Clone();
         Vector3[] v = new Vector3[0], n = new Vector3[0];
         Vector4[] t = new Vector4[0];
         Vector2[] u = new Vector2[0];
@@ -16,12 +16,12 @@ namespace UnityEngine
         int[] tri = new int[0];
         internal MeshFilter owner;  // the filter this mesh is the own copy of
 
-        public Vector3[] vertices { get => C(v); set => v = C(value); }
-        public Vector3[] normals { get => C(n); set => n = C(value); }
-        public Vector4[] tangents { get => C(t); set => t = C(value); }
-        public Vector2[] uv { get => C(u); set => u = C(value); }
-        public Color[] colors { get => C(col); set => col = C(value); }
-        public int[] triangles { get => C(tri); set => tri = C(value); }
+        public Vector3[] vertices { get => CopyOf(v); set => v = CopyOf(value); }
+        public Vector3[] normals { get => CopyOf(n); set => n = CopyOf(value); }
+        public Vector4[] tangents { get => CopyOf(t); set => t = CopyOf(value); }
+        public Vector2[] uv { get => CopyOf(u); set => u = CopyOf(value); }
+        public Color[] colors { get => CopyOf(col); set => col = CopyOf(value); }
+        public int[] triangles { get => CopyOf(tri); set => tri = CopyOf(value); }
         public Bounds bounds;
 
         public void Clear() { v = new Vector3[0]; n = new Vector3[0]; t = new Vector4[0]; u = new Vector2[0]; col = new Color[0]; tri = new int[0]; }

@@ -81,7 +81,7 @@ public class CameraInputHandler : InputElement
     public virtual void HandleMouse(){    	
 		if(Input.GetMouseButtonDown(0)){
 			MouseInput input = new MouseInput(0, this);
-			InputDown((IInput) input);
+			InputDown(input);
 		}else if(Input.GetMouseButtonUp(0)){
 			IInput input = GetInputById (0);
 			if(input!=null)

@@ -108,8 +108,7 @@ public class CarControl : MonoBehaviour
         }
         else 
         {
-            Vector3 target = game.playerCar.car.transform.position + new Vector3(vector.x, 0, 2);
-            game.playerCar.car.target = target;
+            game.playerCar.car.target = game.playerCar.car.transform.position + new Vector3(vector.x, 0, 2);
         }
 
         if (game.playerCar.car.target.x > game.limitRight)

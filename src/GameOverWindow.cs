@@ -89,7 +89,7 @@ public class GameOverWindow : Window {
 		collected = getCoinsForCollected(collected);
 		distance = getCoinsForDistance(distance);
 		
-		this.totalCoins.SetText((float)totalCoinsGained, 2.0f);
+		this.totalCoins.SetText(totalCoinsGained, 2.0f);
 		this.totalDistance.SetText(distance, 1.0f);
 		this.totalKills.SetText(killValue, 1.2f);
 		this.totalCollected.SetText(collected, 1.3f);

@@ -386,7 +386,7 @@ public class GamenetOverlay : MonoBehaviour {
 		tween.easing = DTween.Easing.EASEOUTSINE;
 		tween.duration = 0.5f;
 		// New views slide in from 3 units to the right over half a second.
-		tween.moveFromRelative(new Vector3(3f * 1f, 0f, 0f));
+		tween.moveFromRelative(new Vector3(3f, 0f, 0f));
 		
 		currentView.Opened();
 		
@@ -453,7 +453,7 @@ public class GamenetOverlay : MonoBehaviour {
 		
 		DMoveTween tween = currentView.GetParent().AddComponent<DMoveTween>();
 		tween.easing = DTween.Easing.LINEAR;
-		tween.moveToRelative(new Vector3(3f * 1f, 0f, 0f));
+		tween.moveToRelative(new Vector3(3f, 0f, 0f));
 		tween.duration = 0.5f;
 		
 		IGamenetOverlayView passView = currentView;

@@ -64,7 +64,6 @@ public class GeekSpriteIndex : ScriptableObject {
     /// Resources.Load is called on every access, and returns null if the asset is missing.
     /// </summary>
     public static GeekSpriteIndex GetInstance() {
-        var instance = (Resources.Load("GeekSprites") as GeekSpriteIndex);
-        return instance;
+        return Resources.Load("GeekSprites") as GeekSpriteIndex;
     }
 }

@@ -57,7 +57,7 @@ public class MaskedViewCamera : MonoBehaviour {
 		material = new Material(Shader.Find("RenroRel/BlendVertexColor"));
 		
 		//create the rendering target/texture
-		texture = new RenderTexture((int)camera.pixelWidth, (int) camera.pixelHeight, 0, RenderTextureFormat.ARGB32);
+		texture = new RenderTexture(camera.pixelWidth, camera.pixelHeight, 0, RenderTextureFormat.ARGB32);
 		texture.useMipMap = false;
 		texture.anisoLevel = 0;
 		texture.filterMode = FilterMode.Bilinear;

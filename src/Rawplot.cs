@@ -57,7 +57,7 @@ public class Rawplot {
             return;
         
         // Nothing is sent when offline or when tracking is switched off in the game settings.
-        if((Application.internetReachability != NetworkReachability.NotReachable) && (bool)GameSettings.instance.definition.rawplotEnabled){
+        if((Application.internetReachability != NetworkReachability.NotReachable) && GameSettings.instance.definition.rawplotEnabled){
             io.StartCoroutine(AysncTrack(item));
         }
     }

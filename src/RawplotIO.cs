@@ -18,6 +18,6 @@ public class RawplotIO : StaticScript {
         GeekLog.Log<RawplotIO>("RawplotIO - TrackView");
         // View tracking uses the campaign and view interaction IDs from game settings, with the
         // other fields at their defaults.
-        Rawplot.Track(new RawplotItem() { campaignID = (int)GameSettings.instance.definition.rawplotCampaignID, interactionID = (int)GameSettings.instance.definition.rawplotViewInteractionID });
+        Rawplot.Track(new RawplotItem() { campaignID = GameSettings.instance.definition.rawplotCampaignID, interactionID = GameSettings.instance.definition.rawplotViewInteractionID });
     }
 }

@@ -23,7 +23,7 @@ public class ScoreHandler : StaticScript
 			instance = new GameObject("ScoreHandler").AddComponent<ScoreHandler>();
 			// Loading adds the saved coins to a balance starting at 0, and this also writes the
 			// pref back and raises the change event.
-			instance.incrementScore(PlayerPrefs.GetInt("Coins", 0));
+			instance.incrementScore(PlayerPrefs.GetInt(Strings.PLAYER_PREF_COINS, 0));
 		}
 		return instance;
 	}
@@ -34,7 +34,7 @@ public class ScoreHandler : StaticScript
 		GeekLog.Log<ScoreHandler>("incrementScore( {0} )", score);
 		currentScore += score;
 		// The balance is written but not saved to disk here; PlayerPrefs saves it later.
-		PlayerPrefs.SetInt("Coins", currentScore);
+		PlayerPrefs.SetInt(Strings.PLAYER_PREF_COINS, currentScore);
 		if (scoreEvent != null)
 		{
 			scoreEvent(currentScore);

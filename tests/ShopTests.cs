@@ -85,14 +85,14 @@ public class ShopTests : Flow
 	[Fact]
 	public void TheBalanceComesFromPrefsAndRemoteCoinsAddToIt()
 	{
-		PlayerPrefs.SetInt("Coins", 1234);
+		PlayerPrefs.SetInt(Strings.PLAYER_PREF_COINS, 1234);
 		Boot();
 		Wait(1);
 		Assert.Equal("1,234", Text("Coins"));
 		RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "coins", payload = "500" });
 		Wait(1.5f);
 		Assert.Equal("1,734", Text("Coins"));
-		Assert.Equal(1734, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal(1734, PlayerPrefs.GetInt(Strings.PLAYER_PREF_COINS));
 	}
 
 	[Fact]

@@ -19,6 +19,8 @@ public class StaticManager : StaticScript {
 		base.Awake();
 		instance = this;
 		GamenetOverlay.Init(new DeathRiderGamenetExtension());
+		// While the overlay is open, the windows beneath it take no taps.
+		GamenetOverlay.onVisibilityChanged += isOpen => GlobalCameraInputHandler.SetEnabled(!isOpen);
 		// The overlay's menu: one button a view.
 		GamenetOverlay.AddButton<GamenetOverlayChallengeView>(new GeekSpriteReference("GamenetGeekSprites", "MenuChallenge"), GamenetMenu.ButtonType.LOGGED_IN);
 		GamenetOverlay.AddButton<GamenetOverlayPvPView>(new GeekSpriteReference("GamenetGeekSprites", "MenuPvP"), GamenetMenu.ButtonType.LOGGED_IN);

@@ -87,6 +87,25 @@ public class OverlayTests : Online
 	}
 
 	[Fact]
+	public void TheOpenOverlayKeepsTapsFromTheWindowBeneath()
+	{
+		// An advert opens the overlay further left, its menu column over the menu's buttons.
+		Server.adverts.Add(new Advert { id = 1, title = "Free coins", action = new RemoteAction { type = "coins", payload = "500" } });
+		Account("rider");
+		OpenOverlay();
+		LogIn("rider");
+		Wait(1);
+		Menu("MenuLeaderboard");
+		Wait(1);
+		Assert.Single(All<GamenetOverlayLeaderboardView>());
+		Assert.Equal(new[] { "MenuWindow" }, WindowManager.defaultManager.windows.Select(w => w.GetType().Name));
+		Tap("CloseButton");
+		Tap("PlayButton");
+		Wait(1);
+		Assert.True(IsOpen<CarSelectWindow>());
+	}
+
+	[Fact]
 	public void ErrorViewOutOfDateDisabledOffline()
 	{
 		Server.apiVersion = new ApiVersion(2, 0);
